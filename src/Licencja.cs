@@ -354,8 +354,7 @@ public class Licencja
     // 2. jak nie ma 
     //    - dodanie
     // 3. jak jest
-    //    - odczytanie
-    //    - usuniecie przed zapisem
+    //    - pozostaje na liscie raz
     string[] sLista = Pomocne.Deszyfrujv2(Uzytkownicy).Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
     if (sLista.Length > 0)
     {
@@ -367,6 +366,7 @@ public class Licencja
         }
         else
         {
+          sUserzy = string.Format("{0}{1}|", sUserzy, id);
           bUzytkownikDodany = true;
         }
       }
