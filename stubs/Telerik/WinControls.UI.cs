@@ -42,6 +42,14 @@ namespace Telerik.WinControls.UI
         private readonly RootRadElement rootElement = new RootRadElement();
 
         public RootRadElement RootElement { get { return rootElement; } }
+
+        /// <summary>Set through CheckState, so that CheckStateChanged is raised under Mono too.</summary>
+        public new bool Checked
+        {
+            get { return base.Checked; }
+            set { CheckState = value ? CheckState.Checked : CheckState.Unchecked; }
+        }
+
         public void BeginInit() { }
         public void EndInit() { }
     }
