@@ -162,7 +162,7 @@ namespace Telerik.WinControls.UI
         {
             base.OnSelectedIndexChanged(e);
             if (SelectedIndexChanged != null)
-                SelectedIndexChanged(this, new PositionChangedEventArgs(SelectedIndex));
+                SelectedIndexChanged(this, new PositionChangedEventArgs());
         }
 
         public void BeginInit() { }
@@ -176,11 +176,5 @@ namespace Telerik.WinControls.UI.Data
 
     public class PositionChangedEventArgs : EventArgs
     {
-        public PositionChangedEventArgs(int position)
-        {
-            Position = position;
-        }
-
-        public int Position { get; private set; }
     }
 }

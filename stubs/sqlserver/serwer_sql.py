@@ -92,15 +92,11 @@ def podziel(t, znak):
 
 def typ_sqlite(t):
     nazwa = goly(t[0][1]).lower() if t else ''
-    if nazwa in ('bit', 'int', 'bigint', 'smallint', 'tinyint'):
-        return 'INTEGER'
-    if nazwa in ('float', 'real'):
-        return 'REAL'
-    return 'NUMERIC' if nazwa in ('decimal', 'numeric', 'money') else 'TEXT'
+    return 'INTEGER' if nazwa in ('bit', 'int', 'bigint', 'smallint', 'tinyint') else 'TEXT'
 
 
 def lista_select(t):
-    """(index of the first select item, the items) of a statement that starts with SELECT."""
+    """(start, end, items) of the select list of a statement that starts with SELECT."""
     i = 1
     if i < len(t) and up(t[i]) == 'DISTINCT':
         i += 1
@@ -168,7 +164,7 @@ class Serwer:
 
 
 class Sesja:
-    """One connection: its current database and the results of its last request."""
+    """One connection and its current database."""
 
     def __init__(self, serwer, baza):
         self.serwer, self.baza = serwer, serwer.baza(baza)
@@ -249,10 +245,10 @@ class Sesja:
         return [('id', '"%s"' % baza.nazwa), ('op', '.')]
 
     # ---- statements -----------------------------------------------------------------------
-    def partia(self, sesja_sql, zmienne=None):
+    def partia(self, sql, zmienne=None):
         """Runs a batch; returns [(columns, rows, rowcount, statement kind)]."""
         zmienne = {} if zmienne is None else zmienne
-        t = tokeny(sesja_sql)
+        t = tokeny(sql)
         if len(t) > 1 and up(t[0]) == 'CREATE' and up(t[1]) in ('PROC', 'PROCEDURE'):
             return [self.utworz_procedure(t)]
         wyniki = []
@@ -287,7 +283,7 @@ class Sesja:
                     podpowiedzi[n] = goly(typ[0][1]).lower()
         sql = ' '.join(x[1] for x in self.przetlumacz(t, zmienne))
         try:
-            kursor = self.baza.conn.execute(sql, {k: v for k, v in zmienne.items()})
+            kursor = self.baza.conn.execute(sql, zmienne)
             wiersze = kursor.fetchall() if kursor.description else None
         except sqlite3.Error as e:
             raise blad_sqlite(e)
@@ -317,7 +313,7 @@ class Sesja:
             p = p[:-1] if wyjscie else p
             domyslna = podziel(p, '=')
             wartosc = literal(domyslna[1]) if len(domyslna) > 1 else BRAK
-            parametry.append((p[0][1][1:].lower(), p[0][1], goly(p[1][1]).lower(), wartosc, wyjscie))
+            parametry.append((p[0][1][1:].lower(), p[0][1], wartosc))
         if cialo and up(cialo[0]) == 'BEGIN' and up(cialo[-1]) == 'END':
             cialo = cialo[1:-1]
         if nazwa.lower() in self.baza.procedury:
@@ -350,7 +346,7 @@ class Sesja:
             if not domyslna:
                 podane[klucz] = wartosc
         zmienne = {}
-        for klucz, pelna, typ, domyslna, wyjscie in parametry:
+        for klucz, pelna, domyslna in parametry:
             if klucz in podane:
                 zmienne[klucz] = podane[klucz]
             elif domyslna is not BRAK:
@@ -372,10 +368,8 @@ class Sesja:
         argumenty = []
         for a in podziel(reszta, ',') if reszta else []:
             czesci = podziel(a, '=')
-            if len(czesci) > 1:
-                argumenty.append((czesci[0][0][1], self.wartosc(czesci[1], zmienne), False, False))
-            else:
-                argumenty.append(('', self.wartosc(czesci[0], zmienne), False, False))
+            nazwa_arg = czesci[0][0][1] if len(czesci) > 1 else ''
+            argumenty.append((nazwa_arg, self.wartosc(czesci[-1], zmienne), False, False))
         return self.wywolaj(nazwa, argumenty)[0]
 
     def wartosc(self, t, zmienne):
@@ -419,10 +413,10 @@ def us_varchar(s):
     return struct.pack('<H', len(s)) + s.encode('utf-16-le')
 
 
-def token_bledu(numer, tekst, klasa, token=0xAA):
+def token_bledu(numer, tekst, klasa):
     tresc = struct.pack('<iBB', numer, 1, klasa) + us_varchar(tekst) + b_varchar('SOLVEBEX') + b_varchar('')
     tresc += struct.pack('<i', 1)
-    return bytes([token]) + struct.pack('<H', len(tresc)) + tresc
+    return b'\xAA' + struct.pack('<H', len(tresc)) + tresc
 
 
 def token_done(status=0, cmd=0, ile=None, token=0xFD):
@@ -451,18 +445,14 @@ def rodzaj(wartosci, podpowiedz=None):
             return 'bit'
         if isinstance(w, int):
             return 'bigint' if any(abs(x) > 2 ** 31 - 1 for x in niepuste) else 'int'
-        if isinstance(w, float):
-            return 'float'
         if isinstance(w, datetime.datetime):
             return 'datetime'
-        if isinstance(w, bytes):
-            return 'varbinary'
     return 'nvarchar'
 
 
 def typeinfo(r):
-    return {'bit': b'\x68\x01', 'int': b'\x26\x04', 'bigint': b'\x26\x08', 'float': b'\x6D\x08',
-            'datetime': b'\x6F\x08', 'varbinary': b'\xA5\x40\x1F', 'nvarchar': b'\xE7\xFF\xFF' + COLLATION}[r]
+    return {'bit': b'\x68\x01', 'int': b'\x26\x04', 'bigint': b'\x26\x08', 'datetime': b'\x6F\x08',
+            'nvarchar': b'\xE7\xFF\xFF' + COLLATION}[r]
 
 
 def wartosc_tds(r, w):
@@ -471,8 +461,6 @@ def wartosc_tds(r, w):
             return b'\xFF' * 8
         dane = (w if isinstance(w, str) else str(w)).encode('utf-16-le')
         return struct.pack('<QI', len(dane), len(dane)) + dane + b'\x00' * 4 if dane else b'\0' * 12
-    if r == 'varbinary':
-        return b'\xFF\xFF' if w is None else struct.pack('<H', len(w)) + w
     if w is None:
         return b'\x00'
     if r == 'bit':
@@ -481,8 +469,6 @@ def wartosc_tds(r, w):
         return b'\x04' + struct.pack('<i', int(w))
     if r == 'bigint':
         return b'\x08' + struct.pack('<q', int(w))
-    if r == 'float':
-        return b'\x08' + struct.pack('<d', float(w))
     if not isinstance(w, datetime.datetime):
         w = na_date(w)
     roznica = w - EPOCH
@@ -514,11 +500,9 @@ class Czytnik:
         """A parameter of an RPC: (name, value, output, default)."""
         nazwa = self.bajty(self.u('B') * 2).decode('utf-16-le')
         status, typ = self.u('B'), self.u('B')
-        if typ in (0xE7, 0xA7, 0xEF, 0xAF, 0xA5, 0xAD):
+        if typ in (0xE7, 0xA7):
             maks = self.u('H')
-            kodowanie = 'utf-16-le' if typ in (0xE7, 0xEF) else 'cp1252'
-            if typ not in (0xA5, 0xAD):
-                self.bajty(5)
+            self.bajty(5)
             if maks == 0xFFFF:
                 dlugosc, dane = self.u('Q'), b''
                 if dlugosc != 0xFFFFFFFFFFFFFFFF:
@@ -532,8 +516,8 @@ class Czytnik:
             else:
                 dlugosc = self.u('H')
                 dane = None if dlugosc == 0xFFFF else self.bajty(dlugosc)
-            wartosc = dane if dane is None or typ in (0xA5, 0xAD) else dane.decode(kodowanie)
-        elif typ in (0x26, 0x68, 0x6D, 0x6F):
+            wartosc = None if dane is None else dane.decode('utf-16-le' if typ == 0xE7 else 'cp1252')
+        elif typ in (0x26, 0x68, 0x6F):
             self.u('B')
             dlugosc = self.u('B')
             dane = self.bajty(dlugosc)
@@ -542,8 +526,6 @@ class Czytnik:
             elif typ == 0x6F:
                 dni, trzysetne = struct.unpack('<iI', dane)
                 wartosc = EPOCH + datetime.timedelta(days=dni, milliseconds=round(trzysetne * 10 / 3))
-            elif typ == 0x6D:
-                wartosc = struct.unpack('<d' if dlugosc == 8 else '<f', dane)[0]
             else:
                 wartosc = int.from_bytes(dane, 'little', signed=typ == 0x26)
                 wartosc = bool(wartosc) if typ == 0x68 else wartosc
