@@ -24,5 +24,14 @@ namespace SolveBex.Tests
             Assert.Equal("Brak takiego miesiąca", Pomocne.NazwaMiesiaca(0));
             Assert.Equal("Brak takiego miesiąca", Pomocne.NazwaMiesiaca(13));
         }
+
+        [Fact]
+        public void ItemObjectJestPokazywanyKluczem()
+        {
+            var element = new ItemObject("Kowalski Jan", 1);
+            Assert.Equal("Kowalski Jan", element.ToString());
+            Assert.Equal("Kowalski Jan".GetHashCode(), element.GetHashCode());
+            Assert.Equal("", new ItemObject().ToString());
+        }
     }
 }
