@@ -441,7 +441,7 @@ def rodzaj(wartosci, podpowiedz=None):
     niepuste = [w for w in wartosci if w is not None]
     if podpowiedz is None and niepuste:
         w = niepuste[0]
-        if isinstance(w, Bit) or isinstance(w, bool):
+        if isinstance(w, (Bit, bool)):
             return 'bit'
         if isinstance(w, int):
             return 'bigint' if any(abs(x) > 2 ** 31 - 1 for x in niepuste) else 'int'
