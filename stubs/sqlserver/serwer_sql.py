@@ -95,6 +95,15 @@ def typ_sqlite(t):
     return 'INTEGER' if nazwa in ('bit', 'int', 'bigint', 'smallint', 'tinyint') else 'TEXT'
 
 
+def konwersja(funkcja, wnetrze):
+    """(type, expression) of CONVERT(type, expression) or CAST(expression AS type)."""
+    if funkcja == 'CONVERT':
+        czesci = podziel(wnetrze, ',')
+        return czesci[0], czesci[1]
+    czesci = podziel(wnetrze, 'AS')
+    return czesci[-1], list(itertools.chain(*czesci[:-1]))
+
+
 def lista_select(t):
     """(start, end, items) of the select list of a statement that starts with SELECT."""
     i = 1
@@ -193,13 +202,7 @@ class Sesja:
                 out[-1:] = self.schemat(goly(out[-1][1]))
             elif u in ('CONVERT', 'CAST') and nastepny == '(':
                 j = para(t, i + 1)
-                wnetrze = t[i + 2:j]
-                if u == 'CONVERT':
-                    czesci = podziel(wnetrze, ',')
-                    typ, wyrazenie = czesci[0], czesci[1]
-                else:
-                    czesci = podziel(wnetrze, 'AS')
-                    typ, wyrazenie = czesci[-1], list(itertools.chain(*czesci[:-1]))
+                typ, wyrazenie = konwersja(u, t[i + 2:j])
                 out += [('id', 'CAST'), ('op', '(')] + self.przetlumacz(wyrazenie, zmienne)
                 out += [('id', 'AS'), ('id', typ_sqlite(typ)), ('op', ')')]
                 i = j
@@ -267,20 +270,16 @@ class Sesja:
             return [(None, None, None, '')]
         if u0 in ('EXEC', 'EXECUTE'):
             return self.exec_tekst(t[1:], zmienne)
-        przypisania = []
+        przypisania, podpowiedzi = [], {}
         if u0 == 'SELECT':
             poczatek, koniec, pozycje = lista_select(t)
             if any(len(p) > 2 and p[0][1].startswith('@') and p[1][1] == '=' for p in pozycje):
                 przypisania = [p[0][1][1:].lower() for p in pozycje]
                 pozycje = [p[2:] for p in pozycje]
                 t = t[:poczatek] + list(itertools.chain(*[p + [('op', ',')] for p in pozycje]))[:-1] + t[koniec:]
-        podpowiedzi = {}
-        if u0 == 'SELECT':
-            for n, p in enumerate(lista_select(t)[2]):
+            for n, p in enumerate(pozycje):
                 if len(p) > 2 and up(p[0]) in ('CONVERT', 'CAST') and p[1][1] == '(':
-                    wnetrze = p[2:para(p, 1)]
-                    typ = podziel(wnetrze, ',')[0] if up(p[0]) == 'CONVERT' else podziel(wnetrze, 'AS')[-1]
-                    podpowiedzi[n] = goly(typ[0][1]).lower()
+                    podpowiedzi[n] = goly(konwersja(up(p[0]), p[2:para(p, 1)])[0][0][1]).lower()
         sql = ' '.join(x[1] for x in self.przetlumacz(t, zmienne))
         try:
             kursor = self.baza.conn.execute(sql, zmienne)
