@@ -25,6 +25,7 @@ TOKEN = re.compile(r"(\s+|--[^\n]*|/\*.*?\*/)|([Nn]?'(?:[^']|'')*')|(\[[^\]]*\]|
 KINDS = (None, 'str', 'id', 'num', 'op')
 COLLATION = bytes([0x09, 0x04, 0xD0, 0x00, 0x34])  # Latin1_General_CI_AS
 EPOCH = datetime.datetime(1900, 1, 1)
+POCZATKI = ('SELECT', 'INSERT', 'UPDATE', 'DELETE', 'CREATE', 'DROP', 'EXEC', 'EXECUTE', 'USE')
 CURCMD = {'SELECT': 0xC1, 'INSERT': 0xC3, 'DELETE': 0xC4, 'UPDATE': 0xC5}
 
 
@@ -88,6 +89,25 @@ def podziel(t, znak):
         else:
             biezaca.append(tok)
     return czesci + [biezaca]
+
+
+def instrukcje(t):
+    """Splits t into statements where T-SQL does: at ';', and before a keyword that begins a
+    statement outside parentheses, unless it continues the one before (INSERT ... SELECT,
+    UNION [ALL] SELECT)."""
+    czesci, biezaca, glebokosc = [], [], 0
+    for tok in t:
+        u = up(tok)
+        if tok[0] == 'op' and u in '()':
+            glebokosc += 1 if u == '(' else -1
+        dalej = u == 'SELECT' and biezaca and (up(biezaca[-1]) in ('UNION', 'ALL') or up(biezaca[0]) == 'INSERT'
+                                               and not any(up(x) in ('SELECT', 'VALUES') for x in biezaca))
+        if glebokosc == 0 and (u == ';' or u in POCZATKI and biezaca and not dalej):
+            czesci.append(biezaca)
+            biezaca = [] if u == ';' else [tok]
+        else:
+            biezaca.append(tok)
+    return [c for c in czesci + [biezaca] if c]
 
 
 def typ_sqlite(t):
@@ -255,9 +275,8 @@ class Sesja:
         if len(t) > 1 and up(t[0]) == 'CREATE' and up(t[1]) in ('PROC', 'PROCEDURE'):
             return [self.utworz_procedure(t)]
         wyniki = []
-        for instrukcja in podziel(t, ';'):
-            if instrukcja:
-                wyniki += self.instrukcja(instrukcja, zmienne)
+        for instrukcja in instrukcje(t):
+            wyniki += self.instrukcja(instrukcja, zmienne)
         return wyniki
 
     def instrukcja(self, t, zmienne):
@@ -354,9 +373,8 @@ class Sesja:
                 raise BladSQL(201, "Procedure or function '%s' expects parameter '%s', which was not supplied."
                               % (nazwa, pelna), 16)
         wyniki = []
-        for instrukcja in podziel(cialo, ';'):
-            if instrukcja:
-                wyniki += self.instrukcja(instrukcja, zmienne)
+        for instrukcja in instrukcje(cialo):
+            wyniki += self.instrukcja(instrukcja, zmienne)
         wyjscia = [(a[0] or '@' + parametry[n][0], zmienne[(a[0][1:] or parametry[n][0]).lower()])
                    for n, a in enumerate(argumenty) if a[2]]
         return wyniki, 0, wyjscia

@@ -98,7 +98,7 @@ namespace SolveBex.Tests
         [Fact]
         public void InstalatorWykonujeCzesciPoBlednejIZwracaFalse()
         {
-            string skrypt = "CREATE TABLE Czesci (Nr int)\nGO--\nINSERT INTO Brak VALUES (1)\nGO--\nINSERT INTO Czesci VALUES (3)";
+            string skrypt = "CREATE TABLE Czesci (Nr int)\nGO--\nINSERT INTO Brak VALUES (1)\nGO--\nINSERT INTO Czesci VALUES (3)\nUPDATE Czesci SET Nr = Nr * 10";
             string plik = Path.GetTempFileName();
             File.WriteAllLines(plik, Array.ConvertAll(skrypt.Replace("Czesci", "Plik").Split('\n'), Pomocne.Szyfrujv2));
             using (var polaczenie = new SqlConnection(serwer.NowaBaza()))
@@ -106,8 +106,8 @@ namespace SolveBex.Tests
                 polaczenie.Open();
                 Assert.False(new Instalator().InstallSQLScript(skrypt, polaczenie));
                 Assert.False(new Instalator().InstallScript(plik, polaczenie));
-                Assert.Equal(3, new SqlCommand("SELECT Nr FROM Czesci", polaczenie).ExecuteScalar());
-                Assert.Equal(3, new SqlCommand("SELECT Nr FROM Plik", polaczenie).ExecuteScalar());
+                Assert.Equal(30, new SqlCommand("SELECT Nr FROM Czesci", polaczenie).ExecuteScalar());
+                Assert.Equal(30, new SqlCommand("SELECT Nr FROM Plik", polaczenie).ExecuteScalar());
             }
             File.Delete(plik);
         }
