@@ -67,23 +67,28 @@ def goly(nazwa):
     return nazwa[1:-1] if nazwa[:1] in '["' else nazwa
 
 
+def na_zewnatrz(t):
+    """Yields each token of t with whether it stands outside parentheses (a closing ')' does)."""
+    glebokosc = 0
+    for tok in t:
+        if tok[0] == 'op' and tok[1] in '()':
+            glebokosc += 1 if tok[1] == '(' else -1
+        yield tok, glebokosc == 0
+
+
 def para(t, i):
     """Index of the ')' that closes the '(' at t[i]."""
-    glebokosc = 0
-    for j in range(i, len(t)):
-        glebokosc += {'(': 1, ')': -1}.get(t[j][1], 0) if t[j][0] == 'op' else 0
-        if glebokosc == 0:
+    for j, (_, zewnatrz) in enumerate(na_zewnatrz(t[i:]), i):
+        if zewnatrz:
             return j
     raise BladSQL(102, "Incorrect syntax near '('.")
 
 
 def podziel(t, znak):
     """Splits t on the tokens `znak` that stand outside parentheses."""
-    czesci, biezaca, glebokosc = [], [], 0
-    for tok in t:
-        if tok[0] == 'op' and tok[1] in '()':
-            glebokosc += 1 if tok[1] == '(' else -1
-        if glebokosc == 0 and up(tok) == znak:
+    czesci, biezaca = [], []
+    for tok, zewnatrz in na_zewnatrz(t):
+        if zewnatrz and up(tok) == znak:
             czesci.append(biezaca)
             biezaca = []
         else:
@@ -95,14 +100,12 @@ def instrukcje(t):
     """Splits t into statements where T-SQL does: at ';', and before a keyword that begins a
     statement outside parentheses, unless it continues the one before (INSERT ... SELECT,
     UNION [ALL] SELECT)."""
-    czesci, biezaca, glebokosc = [], [], 0
-    for tok in t:
+    czesci, biezaca = [], []
+    for tok, zewnatrz in na_zewnatrz(t):
         u = up(tok)
-        if tok[0] == 'op' and u in '()':
-            glebokosc += 1 if u == '(' else -1
         dalej = u == 'SELECT' and biezaca and (up(biezaca[-1]) in ('UNION', 'ALL') or up(biezaca[0]) == 'INSERT'
                                                and not any(up(x) in ('SELECT', 'VALUES') for x in biezaca))
-        if glebokosc == 0 and (u == ';' or u in POCZATKI and biezaca and not dalej):
+        if zewnatrz and (u == ';' or u in POCZATKI and biezaca and not dalej):
             czesci.append(biezaca)
             biezaca = [] if u == ';' else [tok]
         else:
@@ -131,13 +134,8 @@ def lista_select(t):
         i += 1
     if i < len(t) and up(t[i]) == 'TOP':
         i += 2 if t[i + 1][1] != '(' else para(t, i + 1) - i + 1
-    koniec, glebokosc = i, 0
-    while koniec < len(t):
-        if t[koniec][1] in '()' and t[koniec][0] == 'op':
-            glebokosc += 1 if t[koniec][1] == '(' else -1
-        if glebokosc == 0 and up(t[koniec]) in ('FROM', 'WHERE', 'ORDER', 'GROUP', 'UNION', 'INTO'):
-            break
-        koniec += 1
+    koniec = next((n for n, (tok, zewnatrz) in enumerate(na_zewnatrz(t[i:]), i)
+                   if zewnatrz and up(tok) in ('FROM', 'WHERE', 'ORDER', 'GROUP', 'UNION', 'INTO')), len(t))
     return i, koniec, podziel(t[i:koniec], ',')
 
 
