@@ -12,6 +12,7 @@ namespace SolveBex
         private SqlConnection _myConn;
         private Boolean IsAutenticate=false;
         private Int32 id_usera = 0;
+        private String sHasloZBazy = null;
 
         private System.ComponentModel.IContainer components = null;
         private Telerik.WinControls.UI.RadLabel radLabel1;
@@ -30,17 +31,17 @@ namespace SolveBex
             string sParametrDeszyfrowany = Pomocne.Deszyfrujv2(sParametryLogowania);
             if (sParametrDeszyfrowany.Length > 0)
             {
-                string[] sTablicaWartosci = sParametrDeszyfrowany.Split('|');
+                string[] sTablicaWartosci = sParametrDeszyfrowany.Split(new char[] { '|' }, 3);
                 id_usera = int.Parse(sTablicaWartosci[0]);
                 string sNazwaUser = sTablicaWartosci[1];
                 string sPassword = sTablicaWartosci[2];
 
                 SprawdzLogin(id_usera, sPassword);
 
-                //proba zalogowania z parametrow wywolania bez hasla ===> domyslnei logowanie na operatora
+                //proba zalogowania z parametrow wywolania bez hasla, gdy uzytkownik nie ma hasla w bazie ===> domyslnei logowanie na operatora
                 if (!IsAutenticate)
                 {
-                    IsAutenticate = ((sPassword == "") && (sPassword.Length == 0) && (id_usera > 0));
+                    IsAutenticate = ((sHasloZBazy == "") && (sPassword.Length == 0) && (id_usera > 0));
                 }
 
                 if (IsAutenticate == true)
@@ -97,7 +98,7 @@ namespace SolveBex
                         {
                             while (myReader.Read())
                             {
-                                sPassword = myReader["uz_Haslo"].ToString();
+                                sHasloZBazy = sPassword = myReader["uz_Haslo"].ToString();
                             }
                         }
                         InsERT.Dodatki dodatki = new InsERT.Dodatki();

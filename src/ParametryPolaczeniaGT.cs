@@ -51,7 +51,7 @@ namespace SolveBex
         }
 
         /// <summary>
-        /// This is empty before encryption when automatic login is off.
+        /// This is empty before encryption when automatic login is off or no user is selected.
         /// </summary>
         public string Get_User
         {
@@ -91,7 +91,7 @@ namespace SolveBex
                         }
 
                         radUserSQL.Enabled = !radAutentykacja.Checked;
-                        radHasloUzytkownika.Enabled = !radAutentykacja.Checked;
+                        radUserSQLHaslo.Enabled = !radAutentykacja.Checked;
                     }
                     else if (sParam.IndexOf("User ID", 0) > -1)
                     {
@@ -117,9 +117,9 @@ namespace SolveBex
             }
             finally
             {
-                // This runs even when parsing fails. Index 0 is the single saved entry.
-                radSerwerSQL.SelectedIndex = 0;
-                radPodmioty.SelectedIndex = 0;
+                // This runs even when parsing fails. Index 0 is the single saved entry, if any.
+                if (radSerwerSQL.Items.Count > 0) radSerwerSQL.SelectedIndex = 0;
+                if (radPodmioty.Items.Count > 0) radPodmioty.SelectedIndex = 0;
                 bLadowanie = false;
             }
         }
@@ -133,8 +133,8 @@ namespace SolveBex
                 if (sUserLogin.Length > 0)
                 {
                     // The expected format is "id|display name|password" as written by ZrobGetUser.
-                    // Only parts 0 and 2 are read.
-                    string[] tblUser = sUserLogin.Split('|');
+                    // Only parts 0 and 2 are read; the password keeps any '|' it holds.
+                    string[] tblUser = sUserLogin.Split(new char[] { '|' }, 3);
 
                     radAutomatycznyLogin.Checked = true;
                     radUzytkownicy.Enabled = true;
@@ -185,8 +185,8 @@ namespace SolveBex
 
                 for (Int32 i = 0; i < table.Rows.Count; i++)
                 {
-                    // An empty InstanceName leaves the entry ending in a backslash.
-                    radSerwerSQL.Items.Add(table.Rows[i]["ServerName"] + "\\" + table.Rows[i]["InstanceName"]);
+                    // A default instance (empty InstanceName) is listed by its server name alone.
+                    radSerwerSQL.Items.Add(table.Rows[i]["ServerName"] + (table.Rows[i]["InstanceName"].ToString().Length > 0 ? "\\" + table.Rows[i]["InstanceName"] : ""));
                 }
                 // Since bLadowanie is false here, this fires the server selection handler and
                 // reloads databases. With no servers it throws into the empty catch.
@@ -262,11 +262,17 @@ namespace SolveBex
                         while (nztDataReader.Read())
                         {
                             // A second connection is opened per database while the outer reader
-                            // stays open. A database that fails to open ends the whole loop, and
-                            // only those found so far are kept.
+                            // stays open. A database that the login cannot open is skipped.
                             using (SqlConnection nztTestPolaczeniaGT = new SqlConnection(ZrobTestConnString(nztDataReader["name"].ToString())))
                             {
-                                nztTestPolaczeniaGT.Open();
+                                try
+                                {
+                                    nztTestPolaczeniaGT.Open();
+                                }
+                                catch (SqlException)
+                                {
+                                    continue;
+                                }
 
                                 // A database is listed only if it carries the extended property
                                 // 'inspdm' with the value 'true'.
@@ -317,7 +323,7 @@ namespace SolveBex
         {
             string sUser = "";
 
-            if (radAutomatycznyLogin.Checked)
+            if (radAutomatycznyLogin.Checked && radUzytkownicy.SelectedItem != null)
             {
                 // The password is kept in plain form here. Get_User encrypts the whole string.
                 sUser = string.Format("{0}|{1}|{2}",radUzytkownicy.SelectedItem.Value, radUzytkownicy.SelectedItem.Text, radHasloUzytkownika.Text);
@@ -360,7 +366,7 @@ namespace SolveBex
                     polaczenieGT.ConnectionString = ZrobDBConnString("");
                     polaczenieGT.Open();
 
-                    errorProviderPolaczenieSQL.Dispose();
+                    errorProviderPolaczenieSQL.Clear();
                     errorProviderPolaczenieSQL.Icon = Properties.Resources._16_ok;
                     errorProviderPolaczenieSQL.SetError(radLBLtestSQL, "Połączenie do serwera SQL zakończone sukcesem!");
                     polaczenieGT.Close();

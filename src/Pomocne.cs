@@ -31,12 +31,11 @@ namespace SolveBex
             string query = @"SELECT adr_NazwaPelna AS [Nazwa] FROM dbo.[adr__Ewid] WHERE adr_TypAdresu=8";
             using (SqlConnection connection = new SqlConnection(sConString))
             {
-                connection.Open();
-
                 using (SqlCommand command = new SqlCommand(query, connection))
                 {
                     try
                     {                       
+                        connection.Open();
                         using (SqlDataReader reader = command.ExecuteReader())
                         {                            
                             while (reader.Read())

@@ -36,13 +36,6 @@ namespace SolveBex.Tests
         }
 
         [Fact]
-        public void ZleHasloSQLRzucaWyjatekZOpen()
-        {
-            var ex = Assert.Throws<SqlException>(() => Pomocne.DajNazwe(serwer.Polaczenie("GT_Firma", "zle")));
-            Assert.Equal(18456, ex.Number);
-        }
-
-        [Fact]
         public void LicencjaZapisanaWBazieJestOdczytywana()
         {
             string baza = BazaZeSchematem();

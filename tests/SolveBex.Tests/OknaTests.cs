@@ -127,6 +127,10 @@ namespace SolveBex.Tests
         [Fact]
         public void OdswiezanieListAutentykacjaWindowsIAnuluj()
         {
+            using (var pierwszeUruchomienie = new ParametryPolaczeniaGT("", ""))
+            {
+                Assert.Empty(Teksty(Kontrolka<RadDropDownList>(pierwszeUruchomienie, "radSerwerSQL")));
+            }
             string sPolaczenie = Pomocne.Szyfrujv2(serwer.Polaczenie("GT_Archiwum"));
             using (var okno = new ParametryPolaczeniaGT(sPolaczenie, Pomocne.Szyfrujv2("")))
             {
@@ -134,7 +138,10 @@ namespace SolveBex.Tests
                 var uzytkownicy = Kontrolka<RadDropDownList>(okno, "radUzytkownicy");
                 Assert.Equal(new[] { "GT_Archiwum" }, Teksty(podmioty));
                 Assert.Empty(Teksty(uzytkownicy));
-                Assert.False(Kontrolka<RadCheckBox>(okno, "radAutomatycznyLogin").Checked);
+                var automatycznyLogin = Kontrolka<RadCheckBox>(okno, "radAutomatycznyLogin");
+                Assert.False(automatycznyLogin.Checked);
+                automatycznyLogin.Checked = true;
+                Assert.Equal("", Pomocne.Deszyfrujv2(okno.Get_User));
 
                 Kliknij(Kontrolka<RadButton>(okno, "radBTNrefreshPodmioty"));
                 Assert.Equal(new[] { "GT_Firma" }, Teksty(podmioty));
@@ -165,6 +172,21 @@ namespace SolveBex.Tests
         }
 
         [Fact]
+        public void DaneFirmyZeZlymHaslemSQLPokazujaBladIDajaPustyTekst()
+        {
+            string firma = serwer.Polaczenie("GT_Firma", "zle");
+            foreach (Func<string, string> daj in new Func<string, string>[] { Pomocne.DajNazwe, Pomocne.DajNIP })
+            {
+                string tytul = null;
+                using (WOknie<Form>(okno => { tytul = okno.Text; okno.Close(); }))
+                {
+                    Assert.Equal("", daj(firma));
+                }
+                Assert.Equal(daj.Method.Name + "()", tytul);
+            }
+        }
+
+        [Fact]
         public void LogowanieZParametrowBezOkna()
         {
             using (var polaczenie = new SqlConnection(serwer.Polaczenie("GT_Firma")))
@@ -180,6 +202,13 @@ namespace SolveBex.Tests
                     Assert.True(bezHasla.IsAuthenticated);
                 }
                 Assert.False(pokazane);
+
+                // Without a password only a user who has none in the database is logged in.
+                using (WOknie<LogowanieGT>(okno => { pokazane = true; okno.Close(); }))
+                {
+                    Assert.False(new LogowanieGT(Pomocne.Szyfrujv2("1|Kowalski Jan|"), polaczenie).IsAuthenticated);
+                }
+                Assert.True(pokazane);
             }
         }
 
