@@ -33,7 +33,6 @@ namespace SolveBex
             {
                 string[] sTablicaWartosci = sParametrDeszyfrowany.Split(new char[] { '|' }, 3);
                 id_usera = int.Parse(sTablicaWartosci[0]);
-                string sNazwaUser = sTablicaWartosci[1];
                 string sPassword = sTablicaWartosci[2];
 
                 SprawdzLogin(id_usera, sPassword);
@@ -87,23 +86,20 @@ namespace SolveBex
             IsAutenticate = false;
             try
             {
-                id_usera = this.IdUsera;
+                id_usera = idUser;
                 string sPassword = "";
-                using (SqlCommand myCommand = new SqlCommand())
+                using (SqlCommand myCommand = new SqlCommand("SELECT uz_Haslo FROM pd_Uzytkownik WHERE uz_Id=@uz_Id", _myConn))
                 {
-                    using (SqlCommand myCommand2 = new SqlCommand("SELECT uz_Haslo FROM pd_Uzytkownik WHERE uz_Id=@uz_Id", _myConn))
+                    myCommand.Parameters.AddWithValue("@uz_Id", id_usera);
+                    using (SqlDataReader myReader = myCommand.ExecuteReader())
                     {
-                        myCommand2.Parameters.AddWithValue("@uz_Id", id_usera);
-                        using (SqlDataReader myReader = myCommand2.ExecuteReader())
+                        while (myReader.Read())
                         {
-                            while (myReader.Read())
-                            {
-                                sHasloZBazy = sPassword = myReader["uz_Haslo"].ToString();
-                            }
+                            sHasloZBazy = sPassword = myReader["uz_Haslo"].ToString();
                         }
-                        InsERT.Dodatki dodatki = new InsERT.Dodatki();
-                        IsAutenticate = dodatki.SzyfrySaRowne(dodatki.Szyfruj(sHaslo), sPassword);
                     }
+                    InsERT.Dodatki dodatki = new InsERT.Dodatki();
+                    IsAutenticate = dodatki.SzyfrySaRowne(dodatki.Szyfruj(sHaslo), sPassword);
                 }
             }
             catch (Exception)
