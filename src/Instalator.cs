@@ -10,7 +10,7 @@ namespace SolveBex
 {
   public class Instalator
   {
-    public bool InstallScript(string binData, SqlConnection myConn)
+    public bool InstallScript(string plikSkryptu, SqlConnection myConn)
     {
       bool bRet = true;
 
@@ -19,7 +19,7 @@ namespace SolveBex
       string[] goSeparator = new string[] { "GO--" };
       string sLine = "";
 
-      using (StreamReader readText = new StreamReader(binData))
+      using (StreamReader readText = new StreamReader(plikSkryptu))
       {
         while ((sLine = readText.ReadLine()) != null)
         {
@@ -29,7 +29,7 @@ namespace SolveBex
 
       foreach (string statement in sbScript.ToString().Split(goSeparator, StringSplitOptions.None))
       {
-        myCommand = new SqlCommand(statement.ToString(), myConn);
+        myCommand = new SqlCommand(statement, myConn);
         try
         {
           myCommand.ExecuteNonQuery();
@@ -50,7 +50,7 @@ namespace SolveBex
       string[] goSeparator = new string[] { "GO--" };
       foreach (string statement in skrypt.Split(goSeparator, StringSplitOptions.None))
       {
-        myCommand = new SqlCommand(statement.ToString(), myConn);
+        myCommand = new SqlCommand(statement, myConn);
         try
         {
           myCommand.ExecuteNonQuery();
