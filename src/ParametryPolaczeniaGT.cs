@@ -249,7 +249,7 @@ namespace SolveBex
 
                 radPodmioty.Items.Clear();
 
-                SqlCommand nztCommand = new SqlCommand();
+                SqlCommand nztCommand;
                 SqlDataReader nztDataReader;
 
                 using (SqlConnection nztPolaczenie = new SqlConnection(ZrobConnString()))
